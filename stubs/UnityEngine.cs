@@ -51,7 +51,7 @@ namespace UnityEngine
                 if (!b.started && Runs(b)) { b.started = true; Send(b, "Start"); }
             Time.deltaTime = frameTime * Time.timeScale;
             foreach (MonoBehaviour b in Live<MonoBehaviour>())
-                if (Runs(b)) { Send(b, "FixedUpdate"); Send(b, "Update"); }
+                if (b.started && Runs(b)) { Send(b, "FixedUpdate"); Send(b, "Update"); }
             foreach (Rigidbody r in Live<Rigidbody>()) r.transform.position += r.velocity * Time.deltaTime;
             foreach (Routine r in routines.ToArray())
                 if (!r.dead && r.born != frame && r.owner.gameObject.activeInHierarchy && (r.wait -= Time.deltaTime) <= 1e-4f) r.Step();
