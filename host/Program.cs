@@ -62,6 +62,11 @@ public static class Host
     // OTHER's collider enters or leaves OBJECT's trigger, and both get the message.
     static void Trigger(string message, GameObject a, GameObject b)
     {
+        if (!a.activeInHierarchy || !b.activeInHierarchy)
+        {
+            Console.WriteLine("only active objects touch");
+            return;
+        }
         Engine.Message(a, message, b.GetComponent<Collider>());
         Engine.Message(b, message, a.GetComponent<Collider>());
     }

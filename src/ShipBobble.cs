@@ -29,5 +29,6 @@ public class ShipBobble : MonoBehaviour
         Vector3 pos = new Vector3(Mathf.Sin(mOffset.x + mTime.x) * 0.75f * speed,
             0,
             Mathf.Sin(mOffset.y + mTime.y) * 1.5f * speed);
+        mTrans.localRotation = Quaternion.Euler(pos);
     }
 }

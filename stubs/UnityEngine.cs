@@ -47,8 +47,9 @@ namespace UnityEngine
         static void Frame()
         {
             frame++;
-            foreach (MonoBehaviour b in Live<MonoBehaviour>())
-                if (!b.started && Runs(b)) { b.started = true; Send(b, "Start"); }
+            // A Start that activates objects starts theirs in the same frame.
+            for (MonoBehaviour[] fresh; (fresh = Live<MonoBehaviour>().Where(b => !b.started && Runs(b)).ToArray()).Length > 0; )
+                foreach (MonoBehaviour b in fresh) { b.started = true; Send(b, "Start"); }
             Time.deltaTime = frameTime * Time.timeScale;
             foreach (MonoBehaviour b in Live<MonoBehaviour>())
                 if (b.started && Runs(b)) { Send(b, "FixedUpdate"); Send(b, "Update"); }
