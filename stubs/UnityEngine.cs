@@ -119,8 +119,7 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            if (o is Component c) c.gameObject.components.Remove(c);
-            else if (o is GameObject g)
+            if (o is GameObject g)
             {
                 g.destroyed = true;
                 Engine.objects.Remove(g);

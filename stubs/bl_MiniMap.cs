@@ -1,5 +1,5 @@
 // Stand-in for the bl_MiniMap minimap add-on: no map is drawn. The map keeps the object it follows,
-// and an item leaves the map when it is destroyed.
+// and an item says when it leaves the map.
 using UnityEngine;
 
 public class bl_MiniMap : MonoBehaviour
@@ -11,6 +11,6 @@ public class bl_MiniMapItem : MonoBehaviour
 {
     public void DestroyItem(bool inmediate)
     {
-        Destroy(this);
+        Debug.Log("MiniMap: " + gameObject.name + " leaves the map");
     }
 }
