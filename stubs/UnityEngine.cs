@@ -199,11 +199,6 @@ namespace UnityEngine
             return this.tag == tag;
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.Message(this, methodName, value);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
