@@ -385,22 +385,24 @@ public class LevelManager : MonoBehaviour {
 	{
 		if (GameManager.Instance.GameStatus == "Loose") {
 			SFX_Elements.Background_SFX.SetActive (false);
-			// Disables every AudioSource in the scene before the result clip.
+			// Disables every AudioSource in the scene but FXAudioSource, which plays the result clip.
 			AudioSource[] Allauidios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
 			for (int i = 0; i < Allauidios.Length; i++)
 			{
-				Allauidios[i].enabled = false;
+				Allauidios[i].enabled = Allauidios[i] == SFX_Elements.FXAudioSource;
 				
 			}
 			SFX_Elements.FXAudioSource.PlayOneShot (SFX_Elements.LevelFailedSFX);
 			StartCoroutine (OnLevelStatus ());
 
 		} else if (GameManager.Instance.Objectives == 0) {
+			// A win stops the timer at once, so that it can't mark a loss before the result shows.
+			CancelInvoke ();
 			SFX_Elements.Background_SFX.SetActive (false);
 			AudioSource[] Allauidios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
 			for (int i = 0; i < Allauidios.Length; i++)
 			{
-				Allauidios[i].enabled = false;
+				Allauidios[i].enabled = Allauidios[i] == SFX_Elements.FXAudioSource;
 			}
 			SFX_Elements.FXAudioSource.PlayOneShot (SFX_Elements.LevelCompleteSFX);
 			StartCoroutine (OnLevelStatus ());

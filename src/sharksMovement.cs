@@ -60,9 +60,10 @@ public class sharksMovement : MonoBehaviour {
 			moveDirection = new Vector3(0,0,0.5f);
 			moveDirection = transform.TransformDirection(moveDirection);
 			moveDirection *= speed;
+			// Off the ground, the block above has already applied gravity and moved this step.
+			moveDirection.y -= 20.0f * Time.deltaTime;
+			controller.Move(moveDirection * Time.deltaTime);
 		}
-		moveDirection.y -= 20.0f * Time.deltaTime;
-		controller.Move(moveDirection * Time.deltaTime);
 	}
 
 	void ActiveMe()

@@ -335,7 +335,7 @@ namespace UnityEngine
     {
         public void PlayOneShot(AudioClip clip)
         {
-            Debug.Log("PlayOneShot " + clip);
+            Debug.Log(enabled && gameObject.activeInHierarchy ? "PlayOneShot " + clip : "Can not play a disabled audio source");
         }
     }
 

@@ -201,6 +201,11 @@ public class JobTests
         Assert.Equal(1, Count("PlayOneShot LevelFailedClip"));
         Assert.Contains("Ads: show ad 3", Said);
         Assert.Equal(0, Time.timeScale);
+
+        // A win in the last second stops the timer before it can mark a loss.
+        Play(4);
+        Run("wait 88.5", "touch Objective4_1 Diver", "touch Objective4_2 Diver", "touch Objective4_3 Diver", "wait 2.1");
+        Assert.True(Active("LevelComplete"));
     }
 
     [Fact]
@@ -209,7 +214,7 @@ public class JobTests
         Play(1);
         Run("touch Objective1_1 BoatTarget", "touch Objective1_2 BoatTarget", "touch Objective1_3 BoatTarget");
         Assert.Contains("PlayOneShot LevelCompleteClip", Said);
-        Assert.False(Find("FX").GetComponent<AudioSource>().enabled || Active("BackgroundSFX") || Active("LevelComplete"));
+        Assert.False(Active("BackgroundSFX") || Active("LevelComplete"));
         Run("wait 2.1");
         Assert.True(Active("LevelComplete"));
         Assert.Equal(2, Preferences.Instance.Level);
