@@ -386,10 +386,10 @@ public class LevelManager : MonoBehaviour {
 		if (GameManager.Instance.GameStatus == "Loose") {
 			SFX_Elements.Background_SFX.SetActive (false);
 			// Disables every AudioSource in the scene but FXAudioSource, which plays the result clip.
-			AudioSource[] Allauidios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
-			for (int i = 0; i < Allauidios.Length; i++)
+			AudioSource[] allAudios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
+			for (int i = 0; i < allAudios.Length; i++)
 			{
-				Allauidios[i].enabled = Allauidios[i] == SFX_Elements.FXAudioSource;
+				allAudios[i].enabled = allAudios[i] == SFX_Elements.FXAudioSource;
 				
 			}
 			SFX_Elements.FXAudioSource.PlayOneShot (SFX_Elements.LevelFailedSFX);
@@ -399,10 +399,10 @@ public class LevelManager : MonoBehaviour {
 			// A win stops the timer at once, so that it can't mark a loss before the result shows.
 			CancelInvoke ();
 			SFX_Elements.Background_SFX.SetActive (false);
-			AudioSource[] Allauidios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
-			for (int i = 0; i < Allauidios.Length; i++)
+			AudioSource[] allAudios = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
+			for (int i = 0; i < allAudios.Length; i++)
 			{
-				Allauidios[i].enabled = Allauidios[i] == SFX_Elements.FXAudioSource;
+				allAudios[i].enabled = allAudios[i] == SFX_Elements.FXAudioSource;
 			}
 			SFX_Elements.FXAudioSource.PlayOneShot (SFX_Elements.LevelCompleteSFX);
 			StartCoroutine (OnLevelStatus ());
