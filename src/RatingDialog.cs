@@ -15,7 +15,7 @@ public class RatingDialog : MonoBehaviour {
 
     void Start()
     {
-        HideDilaog();
+        HideDialog();
 
         // Incremented before the checks, so the first start reads 1.
         int no_oftimes_played = PlayerPrefs.GetInt(PREF_NO_OF_TIMES_PLAYED, 0) + 1;
@@ -26,31 +26,31 @@ public class RatingDialog : MonoBehaviour {
         // "later" every 3.
         if (PlayerPrefs.GetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_RATEUS && no_oftimes_played == 10)
         {
-            showDilaog();
+            ShowDialog();
             // Resetting the count makes the next interval start again from the next start.
             PlayerPrefs.SetInt(PREF_NO_OF_TIMES_PLAYED, 0);
         }
         else if (PlayerPrefs.GetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_LATER && no_oftimes_played == 3)
         {
-            showDilaog();
+            ShowDialog();
             PlayerPrefs.SetInt(PREF_NO_OF_TIMES_PLAYED, 0);
         }
         else if (PlayerPrefs.GetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_NO && no_oftimes_played == 6)
         {
-            showDilaog();
+            ShowDialog();
             PlayerPrefs.SetInt(PREF_NO_OF_TIMES_PLAYED, 0);
         }
         
     }
 
-    void showDilaog()
+    void ShowDialog()
     {
 
         RateUsDilog.SetActive(true);
 
     }
 
-    void HideDilaog()
+    void HideDialog()
     {
         RateUsDilog.SetActive(false);
     }
@@ -63,16 +63,16 @@ public class RatingDialog : MonoBehaviour {
         {
             case "no":
                 PlayerPrefs.SetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_NO);
-                HideDilaog();
+                HideDialog();
                 break;
             case "yes":
                 PlayerPrefs.SetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_RATEUS);
                 Application.OpenURL(ConsoliAds.Instance.RateUsURL());
-                HideDilaog();
+                HideDialog();
                 break;
             case "later":
                 PlayerPrefs.SetInt(PREF_RATING_RESPONSE, RATING_RESPONSE_LATER);
-                HideDilaog();
+                HideDialog();
                 break;
         }
     }
